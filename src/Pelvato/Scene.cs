@@ -151,15 +151,13 @@ namespace Pelvato
 			}
 		}
 
+		void OnGUI() { if (Event.current.type == EventType.KeyDown) EventKeyPress(Event.current.keyCode); }
+
 		void Update()
 		{
 			// Sorting every frame keeps dispatch order right when a control's z changes after it
 			// was added.
 			ctrlList.Sort(CtrlSort);
-
-			// Event.current is read here inside Update and may be null outside the GUI pass.
-			if (Input.anyKeyDown)
-				EventKeyPress(Event.current.keyCode);
 
 			if (Input.touches.Length > 0)
 			{

@@ -1,0 +1,3 @@
+public class Arrow : Item
+{
+}

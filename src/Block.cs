@@ -1,0 +1,4 @@
+/// <summary> A wall of the stage. </summary>
+public class Block : Attackable
+{
+}

@@ -1,0 +1,12 @@
+/// <summary> Takes a copy of an item dropped on it </summary>
+public class CraftSlot : ItemSlot
+{
+	public override void OnAwake() { tag = "craft"; }
+
+	public void SetItem(int type, int index, int prefix, bool special)
+	{
+		if (item)
+			DestroyImmediate(item.gameObject);
+		item = Item.Make(type, index, prefix, special);
+	}
+}

@@ -1,0 +1,2 @@
+// Anchor is the engine's TextAnchor
+global using Anchor = UnityEngine.TextAnchor;

@@ -1,0 +1,4 @@
+/// <summary> A shot (the type only). </summary>
+public class Projectile : Obj3D
+{
+}
