@@ -7,7 +7,17 @@ public class Equipment : Obj
 	public EquiptSlot[] equip;
 	public Text info;
 
-	public bool bShow { get { return !bHide; } set { bHide = !value; } }
+	/// <summary> Showing it refreshes the stats text </summary>
+	public bool bShow
+	{
+		get { return !bHide; }
+		set
+		{
+			bHide = !value;
+			if (value)
+				Player.a.SetInfo();
+		}
+	}
 
 	public override void OnAwake()
 	{

@@ -9,7 +9,7 @@ public class ItemInfo : Obj
 		Weapon w = item as Weapon;
 		T("Name").text = item.itemName;
 		T("Level").text = "Lv " + item.level;
-		T("Damage").text = w ? "Dam " + w.damage[0] + "-" + w.damage[1] + " " + Weapon.GetAttackSpeed(1f / w.attackPerTurn) : "";
+		T("Damage").text = w ? "Dam " + w.damage[0] + "-" + w.damage[1] + " " + Weapon.GetAttackSpeed(w.attackPerTurn) : "";
 		T("Weight").text = "Wt " + item.weight;
 		T("Price").text = price > 0 ? price + " G" : "";
 	}

@@ -18,7 +18,7 @@ public class Player : Character
 	public int level = 1, xp, maxxp = 1, gold;
 	public float mp = 3, maxmp = 3;
 	public List<Item> equipped = new List<Item>();
-	int[] raw = new int[5];
+	int[] raw = { 3, 3, 3, 3, 3 };
 	GameObject weapon;
 
 	/// <summary> Class table row of the class in the setup: prime attributes, hp and mp bonus, start kit. </summary>
