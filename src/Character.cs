@@ -5,7 +5,7 @@ public class Character : Attackable
 {
 	public enum State { IDLE, WALK, ATTACK }
 	public State state = State.IDLE;
-	public float hp = 2, maxhp = 2, moveSpeed = 1.5f, attackRange = 0.6f, size = 0.4f, fov = 60;
+	public float hp = 2, moveSpeed = 1.5f, attackRange = 0.6f, size = 0.4f, fov = 60;
 	public float mindam = 0.5f, maxdam = 1, attackSpeed = 1;
 	public Attackable target;
 	public bool bShowing;
@@ -15,6 +15,11 @@ public class Character : Attackable
 	{
 		get { return transform.position; }
 		set { transform.position = value; }
+	}
+
+	public virtual float maxhp
+	{
+		get { return 2; }
 	}
 
 	public float hpRate

@@ -2,6 +2,7 @@
 public class CraftSlot : ItemSlot
 {
 	public override void OnAwake() { tag = "craft"; }
+	public override void OnRelease() { if (_bPressed) base.OnRelease(); }
 
 	public void SetItem(int type, int index, int prefix, bool special)
 	{

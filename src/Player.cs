@@ -16,7 +16,7 @@ public class Player : Character
 	static readonly string[] attrNames = { "strength", "agility", "intellect", "vitality", "willpower" };
 
 	public int level = 1, xp, maxxp = 1, gold;
-	public float mp = 3, maxmp = 3;
+	public float mp = 3;
 	public List<Item> equipped = new List<Item>();
 	int[] raw = { 3, 3, 3, 3, 3 };
 	GameObject weapon;
@@ -57,8 +57,6 @@ public class Player : Character
 		n["gold"].AsInt = p.gold;
 		n["hp"].AsFloat = p.hp;
 		n["mp"].AsFloat = p.mp;
-		n["maxhp"].AsFloat = p.maxhp;
-		n["maxmp"].AsFloat = p.maxmp;
 		n["mindam"].AsFloat = p.mindam;
 		n["maxdam"].AsFloat = p.maxdam;
 		n["attackSpeed"].AsFloat = p.attackSpeed;
@@ -71,7 +69,7 @@ public class Player : Character
 	public override void OnAwake()
 	{
 		instance = this;
-		hp = maxhp = 5;
+		hp = maxhp;
 		mindam = 1;
 		maxdam = 2;
 		moveSpeed = 3;
@@ -85,8 +83,6 @@ public class Player : Character
 			gold = n["gold"].AsInt;
 			hp = n["hp"].AsFloat;
 			mp = n["mp"].AsFloat;
-			maxhp = n["maxhp"].AsFloat;
-			maxmp = n["maxmp"].AsFloat;
 			mindam = n["mindam"].AsFloat;
 			maxdam = n["maxdam"].AsFloat;
 			attackSpeed = n["attackSpeed"].AsFloat;
@@ -119,6 +115,17 @@ public class Player : Character
 	public int intellect { get { return Attr(2); } set { raw[2] = value; } }
 	public int vitality { get { return Attr(3); } set { raw[3] = value; } }
 	public int willpower { get { return Attr(4); } set { raw[4] = value; } }
+
+	/// <summary> The maxima grow by the class's bonus each level. </summary>
+	public override float maxhp
+	{
+		get { return 5 + classHPBonus * (level - 1); }
+	}
+
+	public float maxmp
+	{
+		get { return 3 + classMPBonus * (level - 1); }
+	}
 
 	protected override float reach
 	{

@@ -20,12 +20,10 @@ namespace FantasyWarrior
 		}
 
 		/// <summary>
-		/// Rebuilds the gauges for the player's current maxima; a level-up bonus above a maximum raises it.
+		/// Rebuilds the gauges for the player's current maxima.
 		/// </summary>
 		public void Init()
 		{
-			Player.a.maxhp = Mathf.Max(Player.a.maxhp, Player.a.hp);
-			Player.a.maxmp = Mathf.Max(Player.a.maxmp, Player.a.mp);
 			if(hp)
 				Destroy(hp.gameObject);
 			if(mp)

@@ -10,6 +10,8 @@ public class ShopSlot : ItemSlot
 
 	public override void OnRelease()
 	{
+		if (!_bPressed)
+			return;
 		float x = inputevent.x, y = inputevent.y;
 		if (item && Inventory.a.IsInInvenbox(x, y) && Player.a.gold >= item.price)
 		{
