@@ -61,14 +61,14 @@ public class MultiGauge : Obj
 	{
 		if(drawValue != getValue())
 		{
-			for(int i = 0; i < gauge.Length; i++)
-				gauge[i].SetValue(drawValue - i);
 			// Eases halfway toward the target each frame and snaps once within 0.1, so the bar
 			// settles in finite time.
 			if(Mathf.Abs(drawValue - getValue()) < 0.1f)
 				drawValue = getValue();
 			else
 				drawValue = Mathf.Lerp(drawValue, getValue(), 0.5f); 
+			for(int i = 0; i < gauge.Length; i++)
+				gauge[i].SetValue(drawValue - i);
 		}
 	}
 }

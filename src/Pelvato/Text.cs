@@ -145,16 +145,16 @@ namespace Pelvato
 			string originalText = text;
 			text = string.Empty;
 			// Grows the shown text one character at a time and breaks the line once the rendered
-			// width reaches len.
+			// width reaches len; one pass past the end checks the last character too.
 			int idx = 1;
 			int tmp_idx = -1;
 			// 한글 처리 별도로 함 
 			if (Res.lang == 2)
 			{
-				while (idx <= originalText.Length)
+				while (idx <= originalText.Length + 1)
 				{
 					if (width < len) 
-						text = originalText.Substring(0, idx);
+						text = originalText.Substring(0, Mathf.Min(idx, originalText.Length));
 					else
 					{
 						// The break goes before the last added character, since that one pushed
@@ -169,10 +169,10 @@ namespace Pelvato
 			{
 				// The 2000 cap bounds the loop because inserted breaks lengthen originalText as it
 				// runs.
-				while (idx <= originalText.Length && idx < 2000)
+				while (idx <= originalText.Length + 1 && idx < 2000)
 				{
 					if (width < len) 
-						text = originalText.Substring(0, idx);
+						text = originalText.Substring(0, Mathf.Min(idx, originalText.Length));
 					else
 					{
 						// Outside the lang 2 case a line is broken at the last space instead of
