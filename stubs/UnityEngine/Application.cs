@@ -1,4 +1,4 @@
-// Unity engine stand-in: application, time, input, log, phone; EngineHost (host only) runs frames.
+// Unity engine stand-in: application, time, input, phone; EngineHost (host only) runs frames.
 namespace UnityEngine;
 
 public static class Application
@@ -28,7 +28,6 @@ public static class Screen
 public static class Input
 {
 	public static Touch[] touches = new Touch[0];
-	public static bool anyKeyDown;
 }
 
 // current: only during OnGUI
@@ -37,11 +36,6 @@ public class Event
 	public static Event current { get; internal set; }
 	public EventType type;
 	public KeyCode keyCode;
-}
-
-public static class Debug
-{
-	public static void Log(object o) => Console.WriteLine(o);
 }
 
 public static class AndroidJNI
@@ -84,7 +78,6 @@ public static class EngineHost
 		(Input.touches, touches) = (touches, new Touch[0]);
 		List<KeyCode> k = keys;
 		keys = new();
-		Input.anyKeyDown = k.Count > 0;
 		List<MonoBehaviour> all = Live();
 		foreach (MonoBehaviour b in all.Where(b => !b.started && On(b)))
 		{
@@ -106,7 +99,6 @@ public static class EngineHost
 		for (; doomed.Count > 0; doomed.RemoveAt(0))
 			Object.DestroyImmediate(doomed[0]);
 		Input.touches = new Touch[0];
-		Input.anyKeyDown = false;
 	}
 
 	static List<MonoBehaviour> Live() => GameObject.all.SelectMany(g => g.comps.OfType<MonoBehaviour>()).ToList();

@@ -25,7 +25,6 @@ public struct Vector3
 	internal static Vector3 Cross(Vector3 a, Vector3 b) => new(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 	public static Vector3 Scale(Vector3 a, Vector3 b) => new(a.x * b.x, a.y * b.y, a.z * b.z);
 	public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
-	public static Vector3 MoveTowards(Vector3 a, Vector3 b, float maxDelta) => Distance(a, b) <= maxDelta ? b : a + (b - a).normalized * maxDelta;
 	public static float Angle(Vector3 a, Vector3 b) => a == zero || b == zero ? 0 : (float)Math.Acos(Mathf.Clamp(Dot(a.normalized, b.normalized), -1, 1)) * Mathf.Rad2Deg;
 }
 
@@ -53,8 +52,6 @@ public struct Quaternion
 	// z, then x, then y
 	public static Quaternion Euler(float x, float y, float z) => AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
 	public static Quaternion LookRotation(Vector3 forward) => Euler(-(float)Math.Asin(forward.normalized.y) * Mathf.Rad2Deg, Mathf.Atan2(forward.x, forward.z) * Mathf.Rad2Deg, 0);
-	public Vector3 eulerAngles => new(N(Math.Asin(Mathf.Clamp(2 * (w * x - y * z), -1, 1))), N(Math.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y))), N(Math.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z))));
-	static float N(double r) => ((float)r * Mathf.Rad2Deg % 360 + 360) % 360;
 
 	public static Quaternion AngleAxis(float angle, Vector3 axis)
 	{
@@ -91,7 +88,6 @@ public static class Mathf
 	public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
 	public static float Sqrt(float a) => (float)Math.Sqrt(a);
 	public static int RoundToInt(float a) => (int)Math.Round(a);
-	public static int FloorToInt(float a) => (int)Math.Floor(a);
 	public static int CeilToInt(float a) => (int)Math.Ceiling(a);
 }
 
@@ -107,8 +103,6 @@ public struct Color
 	public float r, g, b, a;
 	public Color(float r, float g, float b, float a = 1) => (this.r, this.g, this.b, this.a) = (r, g, b, a);
 	public static Color white => new(1, 1, 1);
-	public static Color black => new(0, 0, 0);
-	public static Color clear => new(0, 0, 0, 0);
 }
 
 public struct Rect
@@ -120,7 +114,6 @@ public struct Rect
 public struct Bounds
 {
 	public Vector3 center, size;
-	public Vector3 extents => size / 2;
 }
 
 public struct Touch
@@ -132,7 +125,7 @@ public struct Touch
 
 public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-public enum EventType { KeyDown, KeyUp, Repaint, Layout }
+public enum EventType { KeyDown }
 
 public enum KeyCode
 {
