@@ -9,7 +9,17 @@ public class Inventory : Obj
 	public List<ItemSlot> list = new List<ItemSlot>();
 	public CtrlButton learnBtn, btnUse, btnSort;
 
-	public bool bShowInventory { get { return !bHide; } set { bHide = !value; } }
+	/// <summary> Showing it refreshes the gold and weight text </summary>
+	public bool bShowInventory
+	{
+		get { return !bHide; }
+		set
+		{
+			bHide = !value;
+			if (value)
+				SetInfoText();
+		}
+	}
 
 	public float weight
 	{
