@@ -3,11 +3,4 @@ public class CraftSlot : ItemSlot
 {
 	public override void OnAwake() { tag = "craft"; }
 	public override void OnRelease() { if (_bPressed) base.OnRelease(); }
-
-	public void SetItem(int type, int index, int prefix, bool special)
-	{
-		if (item)
-			DestroyImmediate(item.gameObject);
-		item = Item.Make(type, index, prefix, special);
-	}
 }

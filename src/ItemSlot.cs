@@ -76,6 +76,14 @@ public class ItemSlot : CtrlButton
 		itItem.transform.position	= transform.position;
 		AddChild(itItem);
 	}
+
+	/// <summary> A fresh copy, the old item gone at once (quick and craft slots) </summary>
+	public void SetItem(int type, int index, int prefix, bool special)
+	{
+		if(item)
+			DestroyImmediate(item.gameObject);
+		item = Item.Make(type, index, prefix, special);
+	}
 	
 	public override void OnPress ()
 	{

@@ -8,14 +8,6 @@ public class QuickSlot : ItemSlot
 	public override void OnDrag() {}
 	public override void OnRelease() { ItemManager.a.HideInfo(); }
 
-	/// <summary> A fresh copy </summary>
-	public void SetItem(int type, int index, int prefix, bool special)
-	{
-		if (item)
-			DestroyImmediate(item.gameObject);
-		item = Item.Make(type, index, prefix, special);
-	}
-
 	bool Like(Item it) { return it && item && it.type == item.type && it.index == item.index && it.prefix == item.prefix; }
 
 	/// <summary> How many like it the inventory holds </summary>
