@@ -81,6 +81,8 @@ public class Minimap : Control
 		level.text = Stage.a.stageNum + "F";
 		level.SetColor(Util.Color(0x001A1612));
 		
+		// A new floor's map replaces the last one's texture.
+		Destroy(oritex);
 		oritex = (Texture2D)Instantiate(Resources.Load<Texture2D>("Sprites/map"));
 		Vector3 temp = new Vector3();
 		

@@ -30,7 +30,7 @@ public class Timer
 	/// <summary> 1970년 1월 1일 기준으로 흐른 초를 반환합니다 </summary>
 	public static int stamp
 	{
-		get { return (int)DateTime.Now.Subtract(new DateTime(1970,1,1)).TotalSeconds; }
+		get { return (int)DateTime.UtcNow.Subtract(new DateTime(1970,1,1)).TotalSeconds; }
 	}
 
 	/// <summary> 타이머를 재 설정합니다. </summary>
@@ -103,7 +103,7 @@ public class Timer
 		// Rescales elapsed time so the current period count survives the change, uses the old
 		// interval, and runs before d is clamped, so a d of zero or less makes the elapsed time
 		// zero.
-		initTime = getTick() - getInterval() * d / interval;
+		initTime = getTick() - (long)getInterval() * d / interval;
 		// 나누기시 분모가 0이 되지 않도록
 		if (d <= 0)
 			d = 1;

@@ -157,6 +157,10 @@ public class UiTests
 		t.SplitString(3.5f * c);
 		Res.lang = lang;
 		Assert.Equal("abc\ndef\ng", t.text);
+		// a word wider than the line, with a space only on the line before
+		t.text = "a b cdefgh";
+		t.SplitString(3.5f * c);
+		Assert.Equal("a b\ncde\nfgh", t.text);
 	}
 
 	[Fact]
@@ -231,5 +235,10 @@ public class UiTests
 			t.setFrame(k);
 			Assert.Equal(new[] { 1, 2, 3, 4, 3, 2, 1 }[k], Timer.getFrameLoop(1, 4, 50, t));
 		}
+		// ten minutes in, a delay of seconds
+		t = new Timer(1000);
+		t.setFrame(600);
+		t.setDelay(4000);
+		Assert.Equal(600, t.getFrame());
 	}
 }

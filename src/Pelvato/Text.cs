@@ -118,7 +118,8 @@ namespace Pelvato
 					outline[i].tabSize = component.tabSize;
 					outline[i].lineSpacing = component.lineSpacing;
 					// Each outline gets its own material copy so its color can differ from the
-					// main text.
+					// main text; the copy it had from an earlier call is destroyed.
+					Destroy(outline[i].GetComponent<Renderer>().sharedMaterial);
 					outline[i].GetComponent<Renderer>().sharedMaterial = new Material(GetComponent<Renderer>().sharedMaterial);
 					outline[i].offsetZ = component.offsetZ;
 				}
@@ -175,11 +176,20 @@ namespace Pelvato
 						text = originalText.Substring(0, Mathf.Min(idx, originalText.Length));
 					else
 					{
-						// Outside the lang 2 case a line is broken at the last space instead of
-						// between characters.
+						// Outside the lang 2 case a line is broken at its last space instead of
+						// between characters; a line with no space breaks before the last added
+						// character, as in the lang 2 case.
 						tmp_idx = text.LastIndexOf(' ');
-						text = text.Remove(tmp_idx, 1).Insert(tmp_idx, "\n");
-						originalText = originalText.Remove(tmp_idx, 1).Insert(tmp_idx, "\n");
+						if (tmp_idx <= text.LastIndexOf('\n'))
+						{
+							text = text.Insert(idx - 2, "\n");
+							originalText = originalText.Insert(idx - 2, "\n");
+						}
+						else
+						{
+							text = text.Remove(tmp_idx, 1).Insert(tmp_idx, "\n");
+							originalText = originalText.Remove(tmp_idx, 1).Insert(tmp_idx, "\n");
+						}
 					}
 					idx++;
 				}
