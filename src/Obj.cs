@@ -7,7 +7,7 @@ public class Obj : MonoBehaviour
 {
 	public static Pelvato.Scene scene;
 	public static Camera mainCamera { get { return Camera.main; } }
-	public Anchor __anchor = Anchor.MiddleCenter;
+	public TextAnchor __anchor = TextAnchor.MiddleCenter;
 	protected Vector3 _vector3;
 	internal List<Tween> tweens = new List<Tween>();
 
@@ -39,7 +39,7 @@ public class Obj : MonoBehaviour
 		get { Renderer r = GetComponent<Renderer>(); return r ? r.material.color : _color; }
 		set { Renderer r = GetComponent<Renderer>(); _color = value; if (r) r.material.color = value; }
 	}
-	public virtual Anchor anchor { get { return __anchor; } set { __anchor = value; } }
+	public virtual TextAnchor anchor { get { return __anchor; } set { __anchor = value; } }
 
 	/// <summary> 0 when the anchor names a, 1 when it names b, else 0.5 </summary>
 	float Frac(string a, string b) { string s = anchor.ToString(); return s.Contains(a) ? 0 : s.Contains(b) ? 1 : 0.5f; }

@@ -55,7 +55,7 @@ namespace Pelvato
 		}
 
 		/// <summary> Label 문자열의 정렬 방식을 정합니다 </summary>
-		override public Anchor anchor
+		override public TextAnchor anchor
 		{
 			get { return component.anchor; }
 			set

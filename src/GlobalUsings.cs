@@ -1,2 +1,0 @@
-// Anchor is the engine's TextAnchor
-global using Anchor = UnityEngine.TextAnchor;
