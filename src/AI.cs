@@ -58,12 +58,10 @@ public class AI : MonoBehaviour	{
 	{
 		if ( bAttack )
 		{
+			foreach ( Monster m in Stage.instance.GetComponentsInChildren<Monster>() )
 			{
-				foreach ( Monster m in Stage.instance.GetComponentsInChildren<Monster>() )
-				{
-					if ( Vector3.Distance( transform.position, m.position ) < 1.7f )
-						m.target = Player.instance;
-				}
+				if ( Vector3.Distance( transform.position, m.position ) < 1.7f )
+					m.target = Player.instance;
 			}
 		}
 		else

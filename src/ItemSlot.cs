@@ -244,8 +244,8 @@ public class ItemSlot : CtrlButton
 	{
 		if (_bPressed && !inputevent.bClickable)
 		{
-			x = (float)inputevent.x;
-			y = (float)inputevent.y;
+			x = inputevent.x;
+			y = inputevent.y;
 		}
 	}
 }

@@ -83,7 +83,7 @@ public class Minimap : Control
 		
 		// A new floor's map replaces the last one's texture.
 		Destroy(oritex);
-		oritex = (Texture2D)Instantiate(Resources.Load<Texture2D>("Sprites/map"));
+		oritex = Instantiate(Resources.Load<Texture2D>("Sprites/map"));
 		Vector3 temp = new Vector3();
 		
 		// Centres the stage inside the 128-pixel map texture. A 100-wide stage gets offset 14.

@@ -48,7 +48,7 @@ namespace Pelvato
 					{
 						// Children are looked up again because the array may not be filled yet;
 						// this assumes SetOutline already created four children.
-						outline[i] = (transform.GetChild(i) as Transform).GetComponent<TextMesh>();
+						outline[i] = transform.GetChild(i).GetComponent<TextMesh>();
 						outline[i].text = value;
 					}
 			}
@@ -92,7 +92,6 @@ namespace Pelvato
 			_outlineSize = _size;
 			if (_size > 0)
 			{
-				MeshRenderer material = GetComponent<MeshRenderer>();
 				// Outline objects are created only when fewer than four children exist; otherwise
 				// the existing ones are reused.
 				if (transform.childCount < 4)
@@ -105,7 +104,7 @@ namespace Pelvato
 				}
 				for (int i = 0; i < 4; i++)
 				{
-					outline[i] = (transform.GetChild(i) as Transform).GetComponent<TextMesh>();
+					outline[i] = transform.GetChild(i).GetComponent<TextMesh>();
 					outline[i].color = outlineColor;
 					outline[i].text = component.text;
 					outline[i].alignment = component.alignment;
