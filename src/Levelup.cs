@@ -41,19 +41,19 @@ public class Levelup : Control
 			case 0:
 				// Bonus types 0 to 4 map to the five attributes; any other type levels up with no
 				// attribute gain.
-				Player.a.strength = Player.a.getLawData("strength") + 1;
+				Player.a.strength = Player.a.getRawData("strength") + 1;
 				break;
 			case 1:
-				Player.a.agility = Player.a.getLawData("agility") + 1;
+				Player.a.agility = Player.a.getRawData("agility") + 1;
 				break;
 			case 2:
-				Player.a.intellect = Player.a.getLawData("intellect") + 1;
+				Player.a.intellect = Player.a.getRawData("intellect") + 1;
 				break;
 			case 3:
-				Player.a.vitality = Player.a.getLawData("vitality") + 1;
+				Player.a.vitality = Player.a.getRawData("vitality") + 1;
 				break;
 			case 4:
-				Player.a.willpower = Player.a.getLawData("willpower") + 1;
+				Player.a.willpower = Player.a.getRawData("willpower") + 1;
 				break;
 			}
 			Player.a.level ++;
@@ -92,16 +92,16 @@ public class Levelup : Control
 				bonus[i] = new LevelupBonus(Player.classPrimeAttri[1]);
 			else
 			{
-				int rand = -1;
+				int bonusType = -1;
 				// Steps over the prime attributes and takes the (level % 3 + 1)th remaining type.
-				// For example, with primes 0 and 1 at level 4, rand moves to 2 and then 3.
+				// For example, with primes 0 and 1 at level 4, bonusType moves to 2 and then 3.
 				for(int cnt = 0; cnt <= Player.a.level % 3; cnt++)
 				{
-					rand++;
-					while(rand == Player.classPrimeAttri[0] || rand == Player.classPrimeAttri[1])
-						rand++;
+					bonusType++;
+					while(bonusType == Player.classPrimeAttri[0] || bonusType == Player.classPrimeAttri[1])
+						bonusType++;
 				}
-				bonus[i] = new LevelupBonus(rand);
+				bonus[i] = new LevelupBonus(bonusType);
 			}
 
 			CtrlButton btn = GetChild<CtrlButton>("btn" + i);

@@ -95,7 +95,7 @@ public class Player : Character
 	}
 
 	/// <summary> Raw attribute, without what equipment gives. </summary>
-	public int getLawData(string name)
+	public int getRawData(string name)
 	{
 		return raw[System.Array.IndexOf(attrNames, name)];
 	}

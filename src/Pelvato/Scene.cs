@@ -161,9 +161,9 @@ namespace Pelvato
 
 			if (Input.touches.Length > 0)
 			{
-				// padding tracks the index into inputevent_touch that matches the current touch;
+				// touchIndex is the entry of inputevent_touch that matches the current touch;
 				// it falls back by one on each Ended touch because that entry is removed.
-				int padding = 0;
+				int touchIndex = 0;
 				for (int i = 0; i <Input.touches.Length; i++)
 				{
 					switch (Input.touches[i].phase)
@@ -179,22 +179,22 @@ namespace Pelvato
 
 							// A second touch that begins starts a zoom event placed at the
 							// midpoint between the first and this touch.
-							if (padding > 0) { // 줌 이벤트 생성
+							if (touchIndex > 0) { // 줌 이벤트 생성
 								zoomEvent = new InputEvent();  
-								zoomEvent.SetPos(Vector2.Lerp(inputevent_touch [0].position, inputevent_touch [padding].position, 0.5f), true);
+								zoomEvent.SetPos(Vector2.Lerp(inputevent_touch [0].position, inputevent_touch [touchIndex].position, 0.5f), true);
 							}
 							break;
 						case UnityEngine.TouchPhase.Ended:
-							// A touch that ends without a tracked entry still moves padding back
+							// A touch that ends without a tracked entry still moves touchIndex back
 							// so later touches stay aligned.
 							if (inputevent_touch.Count == 0) {
-								padding--;
+								touchIndex--;
 								break;
 							}
-							inputevent_touch[padding].type = InputEvent.InputType.RELEASE;
-							this.EventRelease(inputevent_touch[padding]);
-							inputevent_touch.RemoveAt (padding); 
-							padding--; 
+							inputevent_touch[touchIndex].type = InputEvent.InputType.RELEASE;
+							this.EventRelease(inputevent_touch[touchIndex]);
+							inputevent_touch.RemoveAt (touchIndex); 
+							touchIndex--; 
 							// Lifting any finger ends the zoom.
 							zoomEvent = null;
 							break;
@@ -202,26 +202,26 @@ namespace Pelvato
 							if (inputevent_touch.Count == 0)
 								break;
 							bPressButton = true;
-							inputevent_touch[padding].type = InputEvent.InputType.DRAG;
-							inputevent_touch[padding].SetPos(this.GetScenePosfromScreen(Input.touches[i].position.x, Input.touches[i].position.y), false);
-							this.EventMouseMove(inputevent_touch[padding]);
+							inputevent_touch[touchIndex].type = InputEvent.InputType.DRAG;
+							inputevent_touch[touchIndex].SetPos(this.GetScenePosfromScreen(Input.touches[i].position.x, Input.touches[i].position.y), false);
+							this.EventMouseMove(inputevent_touch[touchIndex]);
 							// The zoom delta is signed by the relative order of the two touches,
 							// so fingers moving apart and moving together give opposite signs.
 							if (zoomEvent != null) {
-								if (inputevent_touch [0].x > inputevent_touch [padding].x) {
-									zoomEvent.dx = inputevent_touch [padding].dx - inputevent_touch [0].dx;
+								if (inputevent_touch [0].x > inputevent_touch [touchIndex].x) {
+									zoomEvent.dx = inputevent_touch [touchIndex].dx - inputevent_touch [0].dx;
 								} else {
-									zoomEvent.dx = inputevent_touch [0].dx - inputevent_touch [padding].dx;
+									zoomEvent.dx = inputevent_touch [0].dx - inputevent_touch [touchIndex].dx;
 								}
-								if (inputevent_touch [0].y > inputevent_touch [padding].y) { 
-									zoomEvent.dy = inputevent_touch [padding].dy - inputevent_touch [0].dy;
+								if (inputevent_touch [0].y > inputevent_touch [touchIndex].y) { 
+									zoomEvent.dy = inputevent_touch [touchIndex].dy - inputevent_touch [0].dy;
 								} else {
-									zoomEvent.dy = inputevent_touch [0].dy - inputevent_touch [padding].dy;
+									zoomEvent.dy = inputevent_touch [0].dy - inputevent_touch [touchIndex].dy;
 								}
 							}
 							break;
 					}
-					padding++;
+					touchIndex++;
 				}
 			}
 			else if (inputevent_touch != null)
